@@ -31,7 +31,7 @@ start() {
     mariadb-install-db --no-defaults --user=root --datadir=$RUN/mysql --auth-root-authentication-method=normal >$RUN/mariadb-install.log
     mariadbd --no-defaults --user=root --datadir=$RUN/mysql --socket=$RUN/mysql.sock --pid-file=$RUN/mariadb.pid \
         --bind-address=127.0.0.1 --port=13306 --lower-case-table-names=1 --character-set-server=utf8mb4 \
-        --sql-mode=NO_BACKSLASH_ESCAPES,STRICT_TRANS_TABLES >$RUN/mariadb.log 2>&1 &
+        --sql-mode=NO_BACKSLASH_ESCAPES >$RUN/mariadb.log 2>&1 &
     wait_for MariaDB mariadb --no-defaults -S $RUN/mysql.sock -uroot -e 'select 1'
     mariadb --no-defaults -S $RUN/mysql.sock -uroot --default-character-set=utf8mb4 <$SITE/App_Data/SchoolVOD.sql
     nohup dotnet stubs/SqlServer/bin/Release/net10.0/SqlServer.dll >$RUN/sqlserver.log 2>&1 &
