@@ -170,11 +170,11 @@ public partial class User_Upload : System.Web.UI.Page
     public void CatchImg(string vFileName)
     {
         string path, outefile, size;
-        path = Server.MapPath(Request.ApplicationPath) + @"\Files\" + vFileName.Replace("/", @"\") + ".flv";
-        outefile = Server.MapPath(Request.ApplicationPath) + @"\Files\" + vFileName.Replace("/", @"\") + ".jpg";
+        path = Server.MapPath(Request.ApplicationPath) + "/Files/" + vFileName + ".flv";
+        outefile = Server.MapPath(Request.ApplicationPath) + "/Files/" + vFileName + ".jpg";
         size = "240x180";
         System.Diagnostics.ProcessStartInfo startInfo = new System.Diagnostics.ProcessStartInfo();
-        startInfo.FileName = Server.MapPath(Request.ApplicationPath) + "\\ffmpeg.exe";
+        startInfo.FileName = Server.MapPath(Request.ApplicationPath) + "/ffmpeg.exe";
         startInfo.Arguments = " -i " + path + " -t 0.001 -s " + size + " -ss 15 -y -f image2 " + outefile;
         startInfo.UseShellExecute = true;
         startInfo.CreateNoWindow = false;

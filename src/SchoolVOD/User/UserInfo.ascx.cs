@@ -51,7 +51,7 @@ public partial class User_UserInfo : System.Web.UI.UserControl
                 TitleName = TitleName + dr["VideoName"].ToString() + "|";
             }
             dr.Dispose();
-            this.bcastr_file = ImageURL.Substring(0, ImageURL.Length - 1) + "&bcastr_link=" + LinkURL.Substring(0, LinkURL.Length - 1) + "&bcastr_title=" + TitleName.Substring(0, TitleName.Length - 1);
+            this.bcastr_file = ImageURL.TrimEnd('|') + "&bcastr_link=" + LinkURL.TrimEnd('|') + "&bcastr_title=" + TitleName.TrimEnd('|');
             this.Page.DataBind();
         }
     }

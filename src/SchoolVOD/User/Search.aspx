@@ -1,0 +1,21 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeFile="Search.aspx.cs" Inherits="User_Search" %>
+<html>
+<head runat="server"><title>视频搜索</title></head>
+<body>
+<form id="form1" runat="server">
+关键词：<asp:TextBox ID="txtSearch" runat="server" />
+<asp:ImageButton ID="btnOK" runat="server" ImageUrl="Images/search.gif" AlternateText="搜索" OnClick="btnOK_Click" />
+<asp:Panel ID="ListPanel" runat="server">
+搜索结果：<asp:Label ID="lblTitle" runat="server" /><br />
+排序：<asp:DropDownList ID="DownListSort" runat="server" AutoPostBack="true" OnSelectedIndexChanged="DownListSort_SelectedIndexChanged"><asp:ListItem Value="VideoID">最新</asp:ListItem><asp:ListItem Value="PlayCount">人气</asp:ListItem></asp:DropDownList>
+<asp:DataList ID="DLMyVideo" runat="server" RepeatColumns="4" OnItemDataBound="DLMyVideo_ItemDataBound"><ItemTemplate>
+<a href="VideoPlay.aspx?ID=<%# Eval("VideoID") %>"><asp:Image ID="ImgVideo" runat="server" /><br /><%# Eval("VideoName") %></a><asp:Image ID="ImgBest" runat="server" /><br />
+标签：<a href="VideoTag.aspx?Tag=<%# Server.UrlEncode(Eval("VideoTag").ToString()) %>"><%# Eval("VideoTag") %></a><br />
+上传：<a href="User.aspx?ID=<%# Eval("UserID") %>&Name=<%# Server.UrlEncode(Eval("UserName").ToString()) %>"><%# Eval("UserName") %></a><br />
+点播：<%# Eval("PlayCount") %>次 时间：<%# Eval("AddTime") %>
+</ItemTemplate></asp:DataList>
+<webdiyer:AspNetPager ID="Pager" runat="server" OnPageChanged="Pager_PageChanged" />
+</asp:Panel>
+</form>
+</body>
+</html>
