@@ -11,7 +11,7 @@ install() {
     done
     if [ -n "$need" ]; then
         apt-get update
-        DEBIAN_FRONTEND=noninteractive apt-get install -y --no-install-recommends $need
+        DEBIAN_FRONTEND=noninteractive apt-get install -y $need
     fi
 }
 
