@@ -101,7 +101,8 @@ public class UserTests
         Assert.Matches("View.aspx\\?ID=\\d+\">" + p + "公告乙", site.Html);
         Assert.Contains("VideoPlay.aspx?ID=" + id + "\"", site.Html);
         Assert.Contains(p + "2</a>", site.Html);
-        Assert.DoesNotContain(p + "1", site.Html);
+        Assert.DoesNotContain(p + "1</a>", site.Html);
+        Assert.Matches("bcastr_file=[^\"]*&bcastr_link=VideoPlay.aspx\\?ID=" + id + "\\|[^\"]*&bcastr_title=" + p + "2\\|" + p + "1\\|", site.Html);
         Assert.Contains("VideoTag.aspx?Tag=" + HttpUtility.UrlEncode(p + "标签"), site.Html);
         Assert.Matches("User.aspx\\?ID=\\d+&amp;Name=" + p, site.Html);
     }
