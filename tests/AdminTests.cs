@@ -153,6 +153,7 @@ public class AdminTests
         var site = Site.Admin();
         string before = site.Get("Admin_Config.aspx");
         Assert.Contains("错误提示：翻页设置应为数字！", site.Post("btnOK", "PageSize=abc"));
+        Assert.DoesNotContain("恭喜：系统设置成功完成！", site.Html);
         string copyright = Unique("版权所有");
         try
         {
@@ -190,9 +191,18 @@ public class AdminTests
     public void LogOutSendsBackToLogin()
     {
         var site = Site.Admin();
+        var pages = new[] { "Affiche_Add", "Affiche_Manager", "Class", "Config", "Subject", "User", "Video", "Video_Edit" }
+            .Select(page => site.Get("Admin_" + page + ".aspx?ID=0&Page=1")).ToArray();
         site.Get("Admin_Exit.aspx");
         Assert.Contains("window.top.location", site.Post("btnOK"));
         site.Get("Admin_Main.aspx");
         Assert.EndsWith("/Admin/Admin_Login.aspx", site.Url.AbsolutePath);
+        // a page left open and posted back after logging out goes to the login
+        foreach (var html in pages)
+        {
+            site.Html = html;
+            site.Post("btnOK");
+            Assert.EndsWith("/Admin/Admin_Login.aspx", site.Url.AbsolutePath);
+        }
     }
 }

@@ -69,7 +69,7 @@ public class Site
         {
             var selected = Regex.Match(m.Groups[2].Value, "<option[^>]*selected[^>]*>");
             var option = selected.Success ? selected.Value : Regex.Match(m.Groups[2].Value, "<option[^>]*>").Value;
-            form[Attr(m.Value, "name")] = WebUtility.HtmlDecode(Attr(option, "value") ?? "");
+            if (option != "") form[Attr(m.Value, "name")] = WebUtility.HtmlDecode(Attr(option, "value") ?? "");
         }
         foreach (Match m in Regex.Matches(Html, "<textarea([^>]*)>(.*?)</textarea>", RegexOptions.Singleline))
             form[Attr(m.Value, "name")] = WebUtility.HtmlDecode(m.Groups[2].Value);

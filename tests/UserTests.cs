@@ -135,6 +135,18 @@ public class UserTests
         Assert.Contains("错误提示：视频文件格式不正确！", site.Upload("btnUpload", "InputFiletoUpload", "video.avi", new byte[10]));
         Assert.Contains("视频文件成功上传", site.Upload("btnUpload", "InputFiletoUpload", "video.flv", new byte[10]));
         Assert.Contains("错误提示：视频名称不能为空！", site.Post("btnOK", "VideoName=", "VideoTag=" + p));
+        // the month's folder can't be made: the upload fails and nothing can be saved
+        string month = Files + DateTime.Now.Year + "/" + DateTime.Now.Month;
+        Directory.Move(month, month + "_");
+        File.WriteAllText(month, "");
+        try
+        {
+            site.Get("Upload.aspx");
+            Assert.Contains("错误信息：上传视频文件失败！", site.Upload("btnUpload", "InputFiletoUpload", "video.flv", new byte[10]));
+            Assert.DoesNotContain("视频文件成功上传", site.Html);
+            Assert.DoesNotContain("恭喜", site.Post("btnOK", "VideoName=" + p + "坏", "VideoTag=" + p));
+        }
+        finally { File.Delete(month); Directory.Move(month + "_", month); }
         var admin = Site.Admin();
         admin.Get("Admin_Config.aspx");
         admin.Post("btnOK", "VideoActive=0");
@@ -169,6 +181,10 @@ public class UserTests
         Assert.Contains("value=\"" + p + "标签\"", site.Html);
         Assert.Contains("错误提示：视频名称不能为空！", site.Post("btnOK", "VideoName="));
         Assert.Contains("恭喜：编辑视频成功！", site.Post("btnOK", "VideoName=" + p + "新", "VideoTag=" + p + "新标签"));
+        // another user can't edit it through its ID
+        var other = Site.User("O" + p);
+        other.Get(site.Url.PathAndQuery);
+        Assert.Contains("抱歉：程序出现异常！", other.Post("btnOK", "VideoName=" + p + "他", "VideoTag=" + p + "他"));
         site.Get("MyVideo.aspx");
         Assert.Contains(p + "新</a>", site.Html);
         Assert.Contains(">" + p + "新标签<", site.Html);
@@ -178,6 +194,8 @@ public class UserTests
     public void Exit()
     {
         var site = Site.User("X" + DateTime.Now.Ticks);
+        var pages = new[] { "Affiche", "Class", "Commend", "MyFavorite", "MyVideo", "New", "Search", "Subject", "Upload", "User", "VideoEdit", "VideoTag" }
+            .Select(page => site.Get(page + ".aspx?ID=0&Name=x&Tag=x")).ToArray();
         site.Get("Exit.aspx");
         site.Post("btnCancle");
         Assert.EndsWith("/User/Welcome.aspx", site.Url.AbsolutePath);
@@ -185,5 +203,13 @@ public class UserTests
         Assert.Contains("window.top.location='../'", site.Post("btnOK"));
         site.Get("MyVideo.aspx");
         Assert.EndsWith("/Login.aspx", site.Url.AbsolutePath);
+        // a page left open and posted back after logging out goes to the login
+        foreach (var html in pages)
+        {
+            site.Html = html;
+            site.Url = new Uri(Site.Root + "User/");
+            site.Post("btnOK");
+            Assert.EndsWith("/Login.aspx", site.Url.AbsolutePath);
+        }
     }
 }

@@ -13,7 +13,7 @@ public partial class Admin_Admin_Config : System.Web.UI.Page
     VOD MyVOD = new VOD();
     protected void Page_Load(object sender, EventArgs e)
     {
-        if (!IsPostBack)
+        if (!IsPostBack || !MyVOD.CheckAdminLogin())
         {
             if (!MyVOD.CheckAdminLogin())
             {
@@ -41,18 +41,21 @@ public partial class Admin_Admin_Config : System.Web.UI.Page
             if (string.IsNullOrEmpty(Copyright.Text))
             {
                 MessageBox.Show("错误提示：版权声明不能为空！");        
+                return;
             }
             else
             {
                 if (string.IsNullOrEmpty(PageSize.Text))
                 {
                     MessageBox.Show("错误提示：翻页设置为能为空！");
+                    return;
                 }
                 else
                 {
                     if (!Regex.IsMatch(PageSize.Text, "^[0-9]*[1-9][0-9]*$"))
                     {
                         MessageBox.Show("错误提示：翻页设置应为数字！");
+                        return;
                     }
                     else
                     {

@@ -13,7 +13,7 @@ public partial class Amin_Admin_Subject : System.Web.UI.Page
     VOD MyVOD = new VOD();
     protected void Page_Load(object sender, EventArgs e)
     {
-        if (!IsPostBack)
+        if (!IsPostBack || !MyVOD.CheckAdminLogin())
         {
             if (!MyVOD.CheckAdminLogin())
             {

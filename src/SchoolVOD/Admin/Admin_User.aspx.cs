@@ -12,7 +12,7 @@ public partial class Admin_Admin_User : System.Web.UI.Page
     VOD MyVOD = new VOD();
     protected void Page_Load(object sender, EventArgs e)
     {
-        if (!IsPostBack)
+        if (!IsPostBack || !MyVOD.CheckAdminLogin())
         {
             if (!MyVOD.CheckAdminLogin())
             {

@@ -180,11 +180,16 @@ BEGIN
   UPDATE Users u SET u.Uploads = u.Uploads + 1 WHERE u.UserID = UserID;
 END//
 
-CREATE PROCEDURE User_VideoEdit(Action varchar(20), VideoID int, VideoName varchar(200), VideoTag varchar(100),
+-- Update: only the uploader's own video; another's is an error.
+CREATE PROCEDURE User_VideoEdit(Action varchar(20), VideoID int, UserID int, VideoName varchar(200), VideoTag varchar(100),
   ClassID int, SubjectID int)
 BEGIN
   IF Action = 'List' THEN SELECT v.VideoName, v.VideoTag, v.ClassID, v.SubjectID FROM Video v WHERE v.VideoID = VideoID;
-  ELSEIF Action = 'Update' THEN UPDATE Video v SET v.VideoName = VideoName, v.VideoTag = VideoTag, v.ClassID = ClassID,
+  ELSEIF Action = 'Update' THEN
+    IF NOT EXISTS (SELECT 1 FROM Video v WHERE v.VideoID = VideoID AND v.UserID = UserID) THEN
+      SIGNAL SQLSTATE '45000' SET MESSAGE_TEXT = 'Not the uploader';
+    END IF;
+    UPDATE Video v SET v.VideoName = VideoName, v.VideoTag = VideoTag, v.ClassID = ClassID,
     v.SubjectID = SubjectID WHERE v.VideoID = VideoID;
   END IF;
 END//

@@ -13,7 +13,7 @@ public partial class Affiche : System.Web.UI.Page
     VOD MyVOD = new VOD();
     protected void Page_Load(object sender, EventArgs e)
     {
-        if (!IsPostBack)
+        if (!IsPostBack || !MyVOD.CheckUserLogin())
         {
             bool blnLogin = MyVOD.CheckUserLogin();
             if (blnLogin == false)

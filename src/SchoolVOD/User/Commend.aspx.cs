@@ -15,7 +15,7 @@ public partial class User_Commend : System.Web.UI.Page
 
     protected void Page_Load(object sender, EventArgs e)
     {
-        if (!IsPostBack)
+        if (!IsPostBack || !MyVOD.CheckUserLogin())
         {
             if (!MyVOD.CheckUserLogin())
                 Response.Redirect("../Login.aspx");

@@ -16,7 +16,7 @@ public partial class User_MyVideo : System.Web.UI.Page
     VOD MyVOD = new VOD();
     protected void Page_Load(object sender, EventArgs e)
     {
-        if (!IsPostBack)
+        if (!IsPostBack || !MyVOD.CheckUserLogin())
         {
             if (!MyVOD.CheckUserLogin())
             {

@@ -28,6 +28,7 @@ public partial class User_PlayAction : System.Web.UI.Page
                         SqlDataReader dr = SqlServer.ExecuteReader(CommandType.StoredProcedure, "User_Download", new SqlParameter("@VideoID", Request.QueryString["ID"].ToString()));
                         while (dr.Read())
                             url = url + dr["VideoFile"] + ".flv";
+                        dr.Dispose();
                         Response.Redirect(url);
                     }
                     catch

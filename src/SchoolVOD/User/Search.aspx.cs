@@ -17,7 +17,7 @@ public partial class User_Search : System.Web.UI.Page
     protected void Page_Load(object sender, EventArgs e)
     {
         
-        if (!IsPostBack)
+        if (!IsPostBack || !MyVOD.CheckUserLogin())
         {
             if (!MyVOD.CheckUserLogin())
             {

@@ -16,7 +16,7 @@ public partial class User_Upload : System.Web.UI.Page
 
     protected void Page_Load(object sender, EventArgs e)
     {
-        if (!IsPostBack)
+        if (!IsPostBack || !myVOD.CheckUserLogin())
         {
             if (!myVOD.CheckUserLogin())
             {
@@ -157,6 +157,9 @@ public partial class User_Upload : System.Web.UI.Page
             {
                 InputFiletoUpload.Enabled = true;
                 btnUpload.Enabled = true;
+                btnOK.Enabled = false;
+                VideoFile.Text = "";
+                lblUpdateStatus.Text = "";
                 MessageBox.Show("错误信息：上传视频文件失败！");
             }
         }

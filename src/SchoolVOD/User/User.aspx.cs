@@ -15,7 +15,7 @@ public partial class User_User : System.Web.UI.Page
     //导入视频列表    
     protected void Page_Load(object sender, EventArgs e)
     {
-        if (!IsPostBack)
+        if (!IsPostBack || !MyVOD.CheckUserLogin())
         {
             bool blnLogin = MyVOD.CheckUserLogin();
             if (blnLogin == false)

@@ -33,6 +33,7 @@ public partial class User_UserInfo : System.Web.UI.UserControl
                 this.CommendTotal = dr["CommendTotal"].ToString();
                 this.UserTotal = dr["UserTotal"].ToString();
             }
+            dr.Dispose();
 
             dr = SqlServer.ExecuteReader(CommandType.StoredProcedure, "User_Welcome", new SqlParameter("@Action", "Flash"));
             string ImageURL = "";

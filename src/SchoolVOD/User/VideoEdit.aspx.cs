@@ -14,7 +14,7 @@ public partial class User_VideoEdit : System.Web.UI.Page
     protected void Page_Load(object sender, EventArgs e)
     {
 
-        if (!IsPostBack)
+        if (!IsPostBack || !MyVOD.CheckUserLogin())
         {
             bool blnLogin = MyVOD.CheckUserLogin();
             if (blnLogin == false)
@@ -55,7 +55,7 @@ public partial class User_VideoEdit : System.Web.UI.Page
 
         try
         {
-            SqlServer.ExecuteNonQuery(CommandType.StoredProcedure, "User_VideoEdit", new SqlParameter("@VideoID", Request.QueryString["ID"].ToString()), new SqlParameter("@Action", "Update"), new SqlParameter("@VideoName", VideoName.Text), new SqlParameter("@VideoTag", VideoTag.Text), new SqlParameter("@ClassID", ClassID.SelectedValue), new SqlParameter("@SubjectID", SubjectID.SelectedValue));
+            SqlServer.ExecuteNonQuery(CommandType.StoredProcedure, "User_VideoEdit", new SqlParameter("@VideoID", Request.QueryString["ID"].ToString()), new SqlParameter("@Action", "Update"), new SqlParameter("@UserID", Session["UserID"].ToString()), new SqlParameter("@VideoName", VideoName.Text), new SqlParameter("@VideoTag", VideoTag.Text), new SqlParameter("@ClassID", ClassID.SelectedValue), new SqlParameter("@SubjectID", SubjectID.SelectedValue));
             //跳转页面
             Response.Write("<script>alert('恭喜：编辑视频成功！');window.location.href='MyVideo.aspx'</script>");
         }
