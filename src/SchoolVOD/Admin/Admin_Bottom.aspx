@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="true" CodeFile="Admin_Bottom.aspx.cs" Inherits="Amin_Admin_Bottom" %>
+<%@ Page Language="C#" AutoEventWireup="true" CodeFile="Admin_Bottom.aspx.cs" Inherits="Admin_Admin_Bottom" %>
 <html>
 <head runat="server"><title>版权</title></head>
 <body>

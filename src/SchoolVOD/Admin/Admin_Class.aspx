@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="true" CodeFile="Admin_Class.aspx.cs" Inherits="Amin_Admin_Class" %>
+<%@ Page Language="C#" AutoEventWireup="true" CodeFile="Admin_Class.aspx.cs" Inherits="Admin_Admin_Class" %>
 <html>
 <head runat="server"><title>视频分类</title></head>
 <body>

@@ -9,7 +9,7 @@ using System.Web.UI.WebControls.WebParts;
 using System.Data.SqlClient;
 
 
-public partial class Amin_Admin_Class : System.Web.UI.Page
+public partial class Admin_Admin_Class : System.Web.UI.Page
 {
     VOD MyVOD = new VOD();
     protected void Page_Load(object sender, EventArgs e)

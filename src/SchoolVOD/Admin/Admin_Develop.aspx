@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="true" CodeFile="Admin_Develop.aspx.cs" Inherits="Amin_Admin_Develop" %>
+<%@ Page Language="C#" AutoEventWireup="true" CodeFile="Admin_Develop.aspx.cs" Inherits="Admin_Admin_Develop" %>
 <html>
 <head runat="server"><title>欢迎</title></head>
 <body>

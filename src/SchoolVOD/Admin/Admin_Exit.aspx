@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="true" CodeFile="Admin_Exit.aspx.cs" Inherits="Amin_Admin_Exit" %>
+<%@ Page Language="C#" AutoEventWireup="true" CodeFile="Admin_Exit.aspx.cs" Inherits="Admin_Admin_Exit" %>
 <html>
 <head runat="server"><title>退出管理</title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="true" CodeFile="Admin_Login.aspx.cs" Inherits="Amin_Admin_Login" %>
+<%@ Page Language="C#" AutoEventWireup="true" CodeFile="Admin_Login.aspx.cs" Inherits="Admin_Admin_Login" %>
 <html>
 <head runat="server"><title>视频点播系统 - 管理员登录</title></head>
 <body>

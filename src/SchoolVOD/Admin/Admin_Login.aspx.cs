@@ -9,7 +9,7 @@ using System.Data.SqlClient;
 using System.Web.Security;
 
 
-public partial class Amin_Admin_Login : System.Web.UI.Page
+public partial class Admin_Admin_Login : System.Web.UI.Page
 {
     VOD MyVOD = new VOD();
     protected void Page_Load(object sender, EventArgs e)

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="true" CodeFile="Admin_Main.aspx.cs" Inherits="Amin_Admin_Main" %>
+<%@ Page Language="C#" AutoEventWireup="true" CodeFile="Admin_Main.aspx.cs" Inherits="Admin_Admin_Main" %>
 <html>
 <head><title>视频点播系统 - 后台管理</title></head>
 <frameset rows="60,*,40">

@@ -5,7 +5,7 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
-public partial class Amin_Admin_Main : System.Web.UI.Page
+public partial class Admin_Admin_Main : System.Web.UI.Page
 {
     protected void Page_Load(object sender, EventArgs e)
     {

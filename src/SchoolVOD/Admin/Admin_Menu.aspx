@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="true" CodeFile="Admin_Menu.aspx.cs" Inherits="Amin_Admin_Menu" %>
+<%@ Page Language="C#" AutoEventWireup="true" CodeFile="Admin_Menu.aspx.cs" Inherits="Admin_Admin_Menu" %>
 <html>
 <head runat="server"><title>管理菜单</title></head>
 <body>

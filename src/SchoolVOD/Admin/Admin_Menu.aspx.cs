@@ -7,7 +7,7 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using C1.Web.Command;
 
-public partial class Amin_Admin_Menu : System.Web.UI.Page
+public partial class Admin_Admin_Menu : System.Web.UI.Page
 {
     protected void Page_Load(object sender, EventArgs e)
     {

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="true" CodeFile="Admin_Subject.aspx.cs" Inherits="Amin_Admin_Subject" %>
+<%@ Page Language="C#" AutoEventWireup="true" CodeFile="Admin_Subject.aspx.cs" Inherits="Admin_Admin_Subject" %>
 <html>
 <head runat="server"><title>学科分类</title></head>
 <body>

@@ -8,7 +8,7 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Data.SqlClient;
 
-public partial class Amin_Admin_Subject : System.Web.UI.Page
+public partial class Admin_Admin_Subject : System.Web.UI.Page
 {
     VOD MyVOD = new VOD();
     protected void Page_Load(object sender, EventArgs e)

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="true" CodeFile="Admin_Top.aspx.cs" Inherits="Amin_Admin_Top" %>
+<%@ Page Language="C#" AutoEventWireup="true" CodeFile="Admin_Top.aspx.cs" Inherits="Admin_Admin_Top" %>
 <html>
 <head runat="server"><title>视频点播系统</title></head>
 <body>

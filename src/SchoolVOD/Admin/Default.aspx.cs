@@ -7,7 +7,7 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 
 
-    public partial class Amin_Default : System.Web.UI.Page
+    public partial class Admin_Default : System.Web.UI.Page
     {
         protected void Page_Load(object sender, EventArgs e)
         {
