@@ -5,7 +5,7 @@
 <form id="form1" runat="server">
 <h3>公告管理</h3>
 <asp:Panel ID="ListPanel" runat="server">
-<asp:GridView ID="GridViewAffiche" runat="server" DataSourceID="AfficheSource" AutoGenerateColumns="false" OnSelectedIndexChanged="GridView1_SelectedIndexChanged">
+<asp:GridView ID="GridViewAffiche" runat="server" DataSourceID="AfficheSource" AutoGenerateColumns="false" OnSelectedIndexChanged="GridViewAffiche_SelectedIndexChanged">
 <Columns>
 <asp:BoundField DataField="ID" HeaderText="编号" />
 <asp:BoundField DataField="Title" HeaderText="公告标题" />

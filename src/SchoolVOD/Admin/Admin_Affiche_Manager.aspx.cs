@@ -27,7 +27,7 @@ public partial class Admin_Admin_Affiche_Manager : System.Web.UI.Page
             }
         }
     }
-    protected void GridView1_SelectedIndexChanged(object sender, EventArgs e)
+    protected void GridViewAffiche_SelectedIndexChanged(object sender, EventArgs e)
     {
         try
         {

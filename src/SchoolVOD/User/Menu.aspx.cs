@@ -25,22 +25,22 @@ public partial class User_Menu : System.Web.UI.Page
             //绑定视频类别视频类别
             C1WebTreeViewItem ClassMenu = (C1WebTreeViewItem)TVMenu.Items[1];
             ClassMenu.CreateChildGroup();
-            SqlDataReader dt = SqlServer.ExecuteReader(CommandType.StoredProcedure, "Admin_Class", new SqlParameter("@Action", "Select"));
-            while (dt.Read())
+            SqlDataReader dr = SqlServer.ExecuteReader(CommandType.StoredProcedure, "Admin_Class", new SqlParameter("@Action", "Select"));
+            while (dr.Read())
             {
-                ClassMenu.ChildGroup.Items.Add(new C1WebTreeViewItem(dt["ClassName"].ToString(), "Class.aspx?ID=" + dt["ClassID"].ToString() + "&Name=" + dt["ClassName"].ToString()));
+                ClassMenu.ChildGroup.Items.Add(new C1WebTreeViewItem(dr["ClassName"].ToString(), "Class.aspx?ID=" + dr["ClassID"].ToString() + "&Name=" + dr["ClassName"].ToString()));
             }
-            dt.Close();
+            dr.Close();
 
             //绑定视视频专题
             C1WebTreeViewItem SubjectMenu = (C1WebTreeViewItem)TVMenu.Items[2];
             SubjectMenu.CreateChildGroup();
-            dt = SqlServer.ExecuteReader(CommandType.StoredProcedure, "Admin_Subject", new SqlParameter("@Action", "Select"));
-            while (dt.Read())
+            dr = SqlServer.ExecuteReader(CommandType.StoredProcedure, "Admin_Subject", new SqlParameter("@Action", "Select"));
+            while (dr.Read())
             {
-                SubjectMenu.ChildGroup.Items.Add(new C1WebTreeViewItem(dt["SubjectName"].ToString(), "Subject.aspx?ID=" + dt["SubjectID"].ToString() + "&Name=" + dt["SubjectName"].ToString()));
+                SubjectMenu.ChildGroup.Items.Add(new C1WebTreeViewItem(dr["SubjectName"].ToString(), "Subject.aspx?ID=" + dr["SubjectID"].ToString() + "&Name=" + dr["SubjectName"].ToString()));
             }
-            dt.Close();
+            dr.Close();
         }
     }
 }

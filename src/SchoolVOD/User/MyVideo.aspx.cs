@@ -82,24 +82,24 @@ public partial class User_MyVideo : System.Web.UI.Page
     }
     protected void DLMyVideo_DeleteCommand(object source, DataListCommandEventArgs e)
     {
-        String vfilename = "";
-        String vfilename1 = "";
+        String filePathVideo = "";
+        String filePathIMG = "";
         SqlDataReader reader = SqlServer.ExecuteReader(CommandType.StoredProcedure, "User_MyVideo_Delete",
             new SqlParameter("@VideoID", DLMyVideo.DataKeys[e.Item.ItemIndex].ToString()),
             new SqlParameter("@Action", "List"));
         while (reader.Read())
         {
-            vfilename = Server.MapPath("./") + "../Files/" + reader["VideoFile"].ToString() + ".flv";
-            vfilename1 = Server.MapPath("./") + "../Files/" + reader["VideoFile"].ToString() + ".jpg";
+            filePathVideo = Server.MapPath("./") + "../Files/" + reader["VideoFile"].ToString() + ".flv";
+            filePathIMG = Server.MapPath("./") + "../Files/" + reader["VideoFile"].ToString() + ".jpg";
         }
         reader.Dispose();
-        if (File.Exists(vfilename))
+        if (File.Exists(filePathVideo))
         {
-        File.Delete(vfilename);
+        File.Delete(filePathVideo);
         }
-        if (File.Exists(vfilename1))
+        if (File.Exists(filePathIMG))
         {
-        File.Delete(vfilename1);
+        File.Delete(filePathIMG);
         }
         
         SqlServer.ExecuteNonQuery(CommandType.StoredProcedure, "User_MyVideo_Delete",

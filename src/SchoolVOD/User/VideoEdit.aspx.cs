@@ -27,16 +27,16 @@ public partial class User_VideoEdit : System.Web.UI.Page
             SubjectID.DataBind();
 
             //读取视频信息
-            SqlDataReader dt = SqlServer.ExecuteReader(CommandType.StoredProcedure, "User_VideoEdit", new SqlParameter("@VideoID", Request.QueryString["ID"].ToString()), new SqlParameter("@Action", "List"));
-            if (dt.Read())
+            SqlDataReader dr = SqlServer.ExecuteReader(CommandType.StoredProcedure, "User_VideoEdit", new SqlParameter("@VideoID", Request.QueryString["ID"].ToString()), new SqlParameter("@Action", "List"));
+            if (dr.Read())
             {
-                VideoName.Text = dt["VideoName"].ToString();
-                VideoTag.Text = dt["VideoTag"].ToString();
-                ClassID.SelectedValue = dt["ClassID"].ToString();
-                SubjectID.SelectedValue = dt["SubjectID"].ToString();
+                VideoName.Text = dr["VideoName"].ToString();
+                VideoTag.Text = dr["VideoTag"].ToString();
+                ClassID.SelectedValue = dr["ClassID"].ToString();
+                SubjectID.SelectedValue = dr["SubjectID"].ToString();
 
             }
-            dt.Dispose();
+            dr.Dispose();
         }
     }
 
