@@ -31,7 +31,7 @@ public partial class Admin_Admin_Affiche_Manager : System.Web.UI.Page
     {
         try
         {
-            lblID.Text = GridViewAffiche.Rows[GridViewAffiche.SelectedIndex].Cells[0].Text.ToString();
+            lblID.Text = GridViewAffiche.Rows[GridViewAffiche.SelectedIndex].Cells[0].Text;
             SqlDataReader reader = SqlServer.ExecuteReader(CommandType.StoredProcedure, "Admin_Affiche",
                 new SqlParameter("@ID", lblID.Text), new SqlParameter("@Action", "Select"));
             if (reader.Read())
@@ -68,7 +68,7 @@ public partial class Admin_Admin_Affiche_Manager : System.Web.UI.Page
             SqlServer.ExecuteNonQuery(CommandType.StoredProcedure, "Admin_Affiche",
                         new SqlParameter("@ID", lblID.Text),
                         new SqlParameter("@Title", Title.Text),
-                        new SqlParameter("@Content", Editor.Value.ToString()),
+                        new SqlParameter("@Content", Editor.Value),
                         new SqlParameter("@Action", "Update"));
 
             Title.Text = "";

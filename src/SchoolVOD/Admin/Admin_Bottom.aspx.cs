@@ -13,8 +13,7 @@ public partial class Admin_Admin_Bottom : System.Web.UI.Page
     {
         if (!IsPostBack) 
         {
-            VOD loginVOD = new VOD();
-            if (!loginVOD.CheckAdminLogin())
+            if (!myVOD.CheckAdminLogin())
             {
                 Response.Redirect("Admin_Login.aspx");
             }

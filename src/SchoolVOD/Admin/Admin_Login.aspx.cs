@@ -43,7 +43,7 @@ public partial class Admin_Admin_Login : System.Web.UI.Page
                         }
                         else
                         {
-                            if ((FormsAuthentication.HashPasswordForStoringInConfigFile(AdminPassword.Text.ToString(), "md5") != dr["AdminPassword"].ToString()))
+                            if ((FormsAuthentication.HashPasswordForStoringInConfigFile(AdminPassword.Text, "md5") != dr["AdminPassword"].ToString()))
                             {
                                 MessageBox.Show("错误提示：管理密码错误！");
                                 this.Page.SetFocus(AdminPassword);

@@ -22,7 +22,7 @@ public partial class User_Menu : System.Web.UI.Page
                 return;
             }
 
-            //绑定视频类别视频类别
+            //绑定视频类别
             C1WebTreeViewItem ClassMenu = (C1WebTreeViewItem)TVMenu.Items[1];
             ClassMenu.CreateChildGroup();
             SqlDataReader dr = SqlServer.ExecuteReader(CommandType.StoredProcedure, "Admin_Class", new SqlParameter("@Action", "Select"));
@@ -32,7 +32,7 @@ public partial class User_Menu : System.Web.UI.Page
             }
             dr.Close();
 
-            //绑定视视频专题
+            //绑定视频专题
             C1WebTreeViewItem SubjectMenu = (C1WebTreeViewItem)TVMenu.Items[2];
             SubjectMenu.CreateChildGroup();
             dr = SqlServer.ExecuteReader(CommandType.StoredProcedure, "Admin_Subject", new SqlParameter("@Action", "Select"));

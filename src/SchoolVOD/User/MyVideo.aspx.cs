@@ -77,8 +77,7 @@ public partial class User_MyVideo : System.Web.UI.Page
     }
     protected void DLMyVideo_EditCommand(object source, DataListCommandEventArgs e)
     {
-        String urlString = "VideoEdit.aspx?ID=" + DLMyVideo.DataKeys[e.Item.ItemIndex].ToString();
-        Response.Redirect(urlString);
+        Response.Redirect("VideoEdit.aspx?ID=" + DLMyVideo.DataKeys[e.Item.ItemIndex].ToString());
     }
     protected void DLMyVideo_DeleteCommand(object source, DataListCommandEventArgs e)
     {

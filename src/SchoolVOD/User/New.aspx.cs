@@ -31,7 +31,7 @@ public partial class User_New : System.Web.UI.Page
 
     private void BindData()
     {
-        this.DLMyVideo.DataSource = SqlServer.ExecuteReader(CommandType.StoredProcedure, "Paging", new SqlParameter("@TableName", "View_Video"), new SqlParameter("@FieldName", this.DownListSort.SelectedValue.ToString()), new SqlParameter("@PageSize", this.Pager.PageSize), new SqlParameter("@PageIndex", this.Pager.CurrentPageIndex), new SqlParameter("@doCount", SqlDbType.BigInt), new SqlParameter("@strWhere", "active=1"), new SqlParameter("@OrderType", 1));
+        this.DLMyVideo.DataSource = SqlServer.ExecuteReader(CommandType.StoredProcedure, "Paging", new SqlParameter("@TableName", "View_Video"), new SqlParameter("@FieldName", this.DownListSort.SelectedValue), new SqlParameter("@PageSize", this.Pager.PageSize), new SqlParameter("@PageIndex", this.Pager.CurrentPageIndex), new SqlParameter("@doCount", SqlDbType.BigInt), new SqlParameter("@strWhere", "active=1"), new SqlParameter("@OrderType", 1));
         this.DLMyVideo.DataBind();
     }
 
